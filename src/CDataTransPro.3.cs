@@ -13,26 +13,6 @@ namespace DataTrans
     /// </summary>
     partial class CDataTransPro
     {
-        private int _iProcess; //当前线程数
-
-        //传入的参数
-        public bool _bReTransErr; //是否重新导入上次导入失败的数据
-        
-       //转帐过程中用到的变量
-        private int _iStep; //导入第几步
-        private int _ibatchNums; //每批导入数量
-         private bool _bUsePubProm;  //是否需要导入公共促销表
-         
-        //yyt3与zm9数据导入清单
-        public Dictionary<string, CTbInfo> yyt3_tbList;
-        public Dictionary<string, CTbInfo> zm9_tbList;
-
-        private bool _bHavePromData; //计划主单表是否有数据
-     
-        //转换线程消息事件
-        public EventThreadMessage OnMessage { get; set; }
-        public CompleteThreadMessage OnCompleteEvent { get; set; }
-
         
         #region 导入过程
         /// <summary>
@@ -75,7 +55,7 @@ namespace DataTrans
             {
                 sql = "select sys_var_value from t_sys_system where sys_var_id='use_Pub_PromIF'";
                 object obj = GVar.SourceHelper.GetSingle(sql);
-                _bUsePubProm = VELTEVIKString.TryStr(obj) == "1" ? true : false;
+                _bUsePubProm = SISString.TryStr(obj) == "1" ? true : false;
             }
             else  _bUsePubProm = false;
            
@@ -153,17 +133,17 @@ namespace DataTrans
                 // the same flow_no the source pointer referred to. It is left unchanged if any
                 // lookup returns nothing.
                 sql = "select sys_var_value from t_sys_system where sys_var_id='sflow_pointer'";
-                pointer = VELTEVIKString.TryStr(GVar.SourceHelper.GetSingle(sql), "");
+                pointer = SISString.TryStr(GVar.SourceHelper.GetSingle(sql), "");
 
                 if (pointer.Length > 0 && decimal.TryParse(pointer, out pointerNo))
                 {
                     sql = "select flow_no from t_rm_saleflow where com_no=" + pointer;
-                    flowNo = VELTEVIKString.TryStr(GVar.SourceHelper.GetSingle(sql), "");
+                    flowNo = SISString.TryStr(GVar.SourceHelper.GetSingle(sql), "");
 
                     if (flowNo.Length > 0)
                     {
                         sql = "select max(com_no) from t_rm_saleflow where flow_no='" + flowNo.Replace("'", "''") + "'";
-                        com_no = VELTEVIKString.TryStr(GVar.DesHelper.GetSingle(sql), "");
+                        com_no = SISString.TryStr(GVar.DesHelper.GetSingle(sql), "");
 
                         if (com_no.Length > 0)
                         {
@@ -203,7 +183,7 @@ namespace DataTrans
             string leftSpace = "";
             string sql="";
             string desTable=tbInfo.tableEnName;
-            string tableCName = VELTEVIKString.Str2Str(tbInfo.tableChName);
+            string tableCName = SISString.Str2Str(tbInfo.tableChName);
             int totRecord = 0;
             int totPage = 0;
 
@@ -843,7 +823,7 @@ namespace DataTrans
                         // "XC1" to "XC5", and 42 rows give "XC01" to "XC42".
                         fixLen = "XC" + fixs.Substring(0, fixs.Length - fixLen.Length) + fixLen;
                         tb_data.Rows[i]["sheet_no"] = fixLen;
-                        string itemNo = VELTEVIKString.TryStr(tb_data.Rows[i]["server_no"], "");
+                        string itemNo = SISString.TryStr(tb_data.Rows[i]["server_no"], "");
                         // Maps each stored record's source item number to the new project number,
                         // matched through the memo column, which holds the trimmed item_no from
                         // the project query. If no project matches, the source item number is kept
