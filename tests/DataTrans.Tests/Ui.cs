@@ -119,6 +119,14 @@ namespace DataTrans.Tests
             }
         }
 
+        public static void AssertShown(string text)
+        {
+            lock (Messages)
+            {
+                Assert.True(Messages.Any(m => m.Contains(text)), "no message box with [" + text + "] among: " + string.Join(" | ", Messages));
+            }
+        }
+
         public static bool Shown(string text)
         {
             lock (Messages)

@@ -9,10 +9,9 @@ using Xunit;
 namespace DataTrans.Tests
 {
     /// <summary>
-    /// The window's own jobs, which need no database: start, product choice, data choice,
-    /// more settings, log export, and the window itself.
+    /// Opens the main window as the program does, with no ini file, and closes it after each test.
     /// </summary>
-    public class WindowTests : IDisposable
+    public abstract class WindowFixture : IDisposable
     {
         protected FrmMain Form;
 
@@ -21,7 +20,7 @@ namespace DataTrans.Tests
             get { return Path.Combine(AppDomain.CurrentDomain.SetupInformation.ApplicationBase, "DataTrans.ini"); }
         }
 
-        public WindowTests()
+        protected WindowFixture()
         {
             File.Delete(IniPath);
             GVar.pWArray[0] = false;
@@ -54,7 +53,14 @@ namespace DataTrans.Tests
                 }
             });
         }
+    }
 
+    /// <summary>
+    /// The window's own jobs, which need no database: start, product choice, data choice,
+    /// more settings, log export, and the window itself.
+    /// </summary>
+    public class WindowTests : WindowFixture
+    {
         [Fact]
         public void StartFillsTitleAndConnectionFieldsFromDefaultsOrIni()
         {
@@ -106,7 +112,7 @@ namespace DataTrans.Tests
                 Assert.Contains("专卖10", C<Label>("lbs5").Text);
 
                 C<ComboBox>("cbbSPro").SelectedItem = "孕婴童3";
-                Assert.True(Ui.Shown("暂时不支持孕婴童3转专卖10！"));
+                Ui.AssertShown("暂时不支持孕婴童3转专卖10！");
                 Assert.Equal("专卖9", C<ComboBox>("cbbSPro").Text);
 
                 C<ComboBox>("cbbDPro").SelectedItem = "爱贝母婴7";
@@ -200,7 +206,7 @@ namespace DataTrans.Tests
             Ui.Run(() =>
             {
                 Ui.Click(Form, "btnExportLog_Click");
-                Assert.True(Ui.Shown("当前无日志信息，无法另存！"));
+                Ui.AssertShown("当前无日志信息，无法另存！");
 
                 Form.OnTransMessage1("第一行");
                 Form.OnTransMessage1(" 1.正在导入表：商品档案");
@@ -218,7 +224,7 @@ namespace DataTrans.Tests
                 };
                 Ui.Click(Form, "btnExportLog_Click");
             });
-            Assert.True(Ui.Shown("日志另存成功！"));
+            Ui.AssertShown("日志另存成功！");
             Assert.Equal(new[] { "第一行", " 1.正在导入表：商品档案" }, File.ReadAllLines(file));
         }
 
@@ -246,7 +252,7 @@ namespace DataTrans.Tests
 
                 GVar.pWArray[0] = true;
                 Ui.Click(Form, "picClose_Click");
-                Assert.True(Ui.Shown("正在导入数据"));
+                Ui.AssertShown("正在导入数据");
                 Assert.False(Form.IsDisposed);
 
                 GVar.pWArray[0] = false;

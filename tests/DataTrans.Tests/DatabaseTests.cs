@@ -1,0 +1,203 @@
+using System;
+using System.Data;
+using System.Data.SqlClient;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using DataTrans.Com;
+using Xunit;
+
+namespace DataTrans.Tests
+{
+    /// <summary>
+    /// The database jobs, run from the window against the SQL Server stand-in (stubs/sqlserver),
+    /// whose sample databases are reloaded before each test.
+    /// </summary>
+    public class DatabaseTests : WindowFixture
+    {
+        public DatabaseTests()
+        {
+            string dir = AppDomain.CurrentDomain.SetupInformation.ApplicationBase;
+            while (!Directory.Exists(Path.Combine(dir, "stubs")))
+            {
+                dir = Path.GetDirectoryName(dir.TrimEnd('/'));
+            }
+            Process load = Process.Start(new ProcessStartInfo("bash", Path.Combine(dir, "stubs/sqlserver/load")) { UseShellExecute = false });
+            load.WaitForExit();
+            Assert.Equal(0, load.ExitCode);
+            GVar.ErrTransList.Clear();
+        }
+
+        public override void Dispose()
+        {
+            Ui.Run(() =>
+            {
+                if (Form != null && !Form.IsDisposed && C<Button>("btnConnect").Text == "断开连接")
+                {
+                    Ui.Click(Form, "btnConnect_Click");
+                }
+            });
+            base.Dispose();
+        }
+
+        private static object Query(string db, string sql)
+        {
+            using (SqlConnection conn = new SqlConnection("Data Source=127.0.0.1;Initial Catalog=" + db + ";User ID=sa;Password=sa"))
+            {
+                conn.Open();
+                return new SqlCommand(sql, conn).ExecuteScalar();
+            }
+        }
+
+        private void Connect(string sPro, string sDb, string dPro, string dDb, string pwd = "sa")
+        {
+            Ui.Run(() =>
+            {
+                C<ComboBox>("cbbDPro").SelectedItem = dPro;
+                C<ComboBox>("cbbSPro").SelectedItem = sPro;
+                C<TextBox>("txtSDB").Text = sDb;
+                C<TextBox>("txtDDB").Text = dDb;
+                C<TextBox>("txtSPwd").Text = pwd;
+                C<TextBox>("txtDPwd").Text = "sa";
+                Ui.Click(Form, "btnConnect_Click");
+            });
+        }
+
+        /// <summary>Starts an import or retry with the given handler and waits until the window says it is done.</summary>
+        private string[] Run(string handler = "btnTrans_Click")
+        {
+            Ui.Run(() =>
+            {
+                Ui.Click(Form, handler);
+                Ui.PumpUntil(() => C<Button>("btnTrans").Text == "开始导入(&I)" && C<Button>("btnExportLog").Enabled);
+            });
+            return Ui.Get<ListBox>(Form, "lbl1").Items.Cast<object>().Select(o => o.ToString()).ToArray();
+        }
+
+        /// <summary>Checks exactly the boxes of these data kinds, as a user does.</summary>
+        private void Choose(bool recentDays, params DataType[] kinds)
+        {
+            Ui.Run(() =>
+            {
+                C<CheckBox>("chkBaseInfo").Checked = true;
+                C<CheckBox>("chkBussData").Checked = kinds.Any(k => k >= DataType.pmSheet);
+                foreach (CheckBoxEx box in Enumerable.Range(1, 19).Select(i => "chkbd" + i).Concat(Enumerable.Range(1, 14).Select(i => "chkbu" + i))
+                    .SelectMany(n => Form.Controls.Find(n, true)).Cast<CheckBoxEx>())
+                {
+                    box.Checked = kinds.Contains(box.dataType);
+                }
+                C<RadioButton>(recentDays ? "rb2" : "rb1").Checked = true;
+                C<TextBox>("txtBDays").Text = "30";
+            });
+        }
+
+        private static int Count(string db, string sql)
+        {
+            return Convert.ToInt32(Query(db, sql));
+        }
+
+        [Fact]
+        public void ConnectChecksFieldsAndDatabasesThenDisconnects()
+        {
+            Open();
+            Connect("孕婴童3", "issyytv3", "爱贝母婴7", "");
+            Ui.AssertShown("请输入目标数据库名称！");
+            Ui.Run(() => C<TextBox>("txtSPort").Text = "1");
+            Connect("孕婴童3", "issyytv3", "爱贝母婴7", "issabmyv7");
+            Ui.AssertShown("连接数据库失败：");
+            Ui.Run(() => C<TextBox>("txtSPort").Text = "1433");
+            Ui.Reset();
+            Connect("孕婴童3", "nosuchdb", "爱贝母婴7", "issabmyv7");
+            Ui.AssertShown("连接数据库失败：");
+            Connect("孕婴童3", "issyytv3", "爱贝母婴7", "issabmyv7", "wrong");
+            Ui.AssertShown("Login failed");
+            Connect("专卖9", "issyytv3", "爱贝母婴7", "issabmyv7");
+            Ui.AssertShown("注意：源数据库[issyytv3]非[专卖9]数据库，请检查！");
+
+            Connect("孕婴童3", "issyytv3", "爱贝母婴7", "issabmyv7");
+            Ui.Run(() =>
+            {
+                Assert.Equal("断开连接", C<Button>("btnConnect").Text);
+                Assert.False(C<GroupBox>("gbConSet").Enabled);
+                Assert.True(C<Button>("btnTrans").Enabled);
+            });
+            Assert.Equal(ProductEnum.issyytv3, GVar.SProduct);
+            Assert.Equal("N2000", GVar.SourceDBVersion);
+            Assert.True(GVar.IsOneServer);
+            Assert.Equal(1, Count("issabmyv7", "select count(*) from sysobjects where name='p_deal_sys_sheet_flow' and type='P'"));
+            Assert.Equal("issabmyv7", IniFile.GetLocalSysParam("CON", "dDB", "", IniPath));
+
+            Ui.Run(() =>
+            {
+                Ui.Click(Form, "btnConnect_Click");
+                Assert.Equal("连接(&C)", C<Button>("btnConnect").Text);
+                Assert.True(C<GroupBox>("gbConSet").Enabled);
+                Assert.False(C<Button>("btnTrans").Enabled);
+            });
+        }
+
+        [Fact]
+        public void ImportChecksTargetVersionAndMemberRuleBeforeStarting()
+        {
+            Open();
+            Connect("孕婴童3", "issyytv3", "爱贝母婴7", "issabmyv7");
+            Choose(false, DataType.bussAccList);
+            Ui.Run(() => Ui.Click(Form, "btnTrans_Click"));
+            Ui.AssertShown("积分流水或储值流水必须与会员档案一起导入");
+
+            Choose(true, DataType.pmSheet);
+            Ui.Run(() =>
+            {
+                C<TextBox>("txtBDays").Text = "0";
+                Ui.Click(Form, "btnTrans_Click");
+            });
+            Ui.AssertShown("请输入导入最近业务天数!");
+
+            Query("issabmyv7", "update t_sys_system set sys_var_value='V7 20190101' where sys_var_id='database_version'");
+            Ui.Run(() => Ui.Click(Form, "btnTrans_Click"));
+            Ui.AssertShown("当前版本[V7 20190101]过低");
+            Assert.False(GVar.pWArray[0]);
+            Assert.Equal(0, Ui.Get<ListBox>(Form, "lbl1").Items.Count);
+        }
+
+        [Fact]
+        public void ImportFromYytIntoAb7CopiesTablesAndRunsFollowUps()
+        {
+            Open();
+            Connect("孕婴童3", "issyytv3", "爱贝母婴7", "issabmyv7");
+            Choose(false, DataType.branchInfo, DataType.itemInfo, DataType.systemVar, DataType.operInfo, DataType.vipInfo,
+                DataType.promSheet, DataType.saleFlow, DataType.bussAccList, DataType.BussSaveList, DataType.pmSheet);
+            string[] log = Run();
+
+            Assert.Contains("---导入完成---", log);
+            Assert.DoesNotContain(log, l => l.Contains("失败"));
+            Assert.False(Ui.Shown("可能存在部分数据转换异常"));
+            string saved = log.Last().Split('：')[1].Split(' ')[0];
+            Assert.Equal(log.Length - 1, File.ReadAllLines(saved).Length);
+
+            // Same layout, different layout (only the shared columns), and a master with its details.
+            Assert.Equal(3, Count("issabmyv7", "select count(*) from t_bd_branch_info"));
+            Assert.Equal(6, Count("issabmyv7", "select count(*) from t_bd_item_info where online_flag is null"));
+            Assert.Equal(6, Count("issabmyv7", "select count(*) from t_pm_sheet_detail"));
+            // System parameters: the source's, with the target's version and its own extra parameter kept.
+            Assert.Equal("V7 20200301", Query("issabmyv7", "select sys_var_value from t_sys_system where sys_var_id='database_version'"));
+            Assert.Equal(1, Count("issabmyv7", "select count(*) from t_sys_system where sys_var_id='pos_pn_only_more'"));
+            Assert.Equal("北京贝乐母婴连锁", Query("issabmyv7", "select sys_var_value from t_sys_system where sys_var_id='sys_company'"));
+            // Every operator gets every menu but 9113 and 9501.
+            Assert.Equal(3 * 4, Count("issabmyv7", "select count(*) from t_sys_oper_grant"));
+            // Member lists of the imported points and stored-value flows; the second list is created.
+            Assert.Equal(2, Count("issabmyv7", "select count(*) from t_rm_convert_acc_viplist"));
+            Assert.Equal(Count("issabmyv7", "select count(distinct card_id) from t_rm_vip_savelist"), Count("issabmyv7", "select count(*) from t_rm_convert_save_viplist"));
+            // Pay flows point at the new flow ids of the gift and special stored value.
+            Assert.Equal(2, Count("issabmyv7", @"select count(*) from t_rm_payflow p where (p.pay_way='SAC' and p.pay_id in (select flow_id from t_rm_vip_subaccount where yy3_flow_id=301))
+                or (p.pay_way='SAV' and p.pay_id in (select flow_id from t_rm_vip_specsav where yy3_flow_id=401))"));
+            // Only plans that have not expired stay, with their rows.
+            Assert.Equal(2, Count("issabmyv7", "select count(*) from t_pub_plan_master"));
+            Assert.Equal(0, Count("issabmyv7", "select count(*) from t_pub_plan_branch where plan_no not in (select plan_no from t_pub_plan_master)"));
+            // p_deal_sys_sheet_flow and the sales pointer.
+            Assert.Equal(2, Count("issabmyv7", "select count(*) from t_sys_sheet_flow where trans_no='PI'"));
+            Assert.Equal("4", Query("issabmyv7", "select sys_var_value from t_sys_system where sys_var_id='sflow_pointer'"));
+        }
+    }
+}
