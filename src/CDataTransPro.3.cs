@@ -504,6 +504,14 @@ namespace DataTrans
                 // reads it later to decide whether to build the plan extension.
                 if (!_bUsePubProm && tableName== "t_rm_plan_master")  _bHavePromData=true; //计划主单表有数据
 
+                //------------成功导入：失败记录删除 -----------------
+                //（1）失败记录从ErrTransList删掉
+                if (GVar.ErrTransList.Count > 0)
+                {
+                    if (GVar.ErrTransList.Contains(tableName)) GVar.ErrTransList.Remove(tableName);
+                    if (masterTb != null && GVar.ErrTransList.Contains(masterTb.tableEnName)) GVar.ErrTransList.Remove(masterTb.tableEnName);
+                }
+
                 //2、如果有明细表,导入明细表
                 if (tbInfo.detailT.Count > 0)
                 {
@@ -511,14 +519,6 @@ namespace DataTrans
                     {
                         TransTBData(item.tableEnName, item, true, tbInfo);
                     }
-                }
-
-                //------------成功导入：失败记录删除 -----------------
-                //（1）失败记录从ErrTransList删掉
-                if (GVar.ErrTransList.Count > 0)
-                {
-                    if (GVar.ErrTransList.Contains(tableName)) GVar.ErrTransList.Remove(tableName);
-                    if (masterTb != null && GVar.ErrTransList.Contains(masterTb.tableEnName)) GVar.ErrTransList.Remove(masterTb.tableEnName);
                 }
 
                 //处理后续事物

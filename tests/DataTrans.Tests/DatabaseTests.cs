@@ -54,8 +54,8 @@ namespace DataTrans.Tests
         {
             Ui.Run(() =>
             {
-                C<ComboBox>("cbbDPro").SelectedItem = dPro;
                 C<ComboBox>("cbbSPro").SelectedItem = sPro;
+                C<ComboBox>("cbbDPro").SelectedItem = dPro;
                 C<TextBox>("txtSDB").Text = sDb;
                 C<TextBox>("txtDDB").Text = dDb;
                 C<TextBox>("txtSPwd").Text = pwd;
@@ -198,6 +198,138 @@ namespace DataTrans.Tests
             // p_deal_sys_sheet_flow and the sales pointer.
             Assert.Equal(2, Count("issabmyv7", "select count(*) from t_sys_sheet_flow where trans_no='PI'"));
             Assert.Equal("4", Query("issabmyv7", "select sys_var_value from t_sys_system where sys_var_id='sflow_pointer'"));
+        }
+
+        [Fact]
+        public void RecentDaysImportReplacesOnlyThatPeriodAndItsDetails()
+        {
+            Query("issabmyv7", "insert into t_rm_vip_acclist(flow_id, card_id, ope_date) values (9, 'OLD', '2000-01-01')");
+            Open();
+            Connect("孕婴童3", "issyytv3", "爱贝母婴7", "issabmyv7");
+            Choose(true, DataType.vipInfo, DataType.bussAccList, DataType.pmSheet);
+            string[] log = Run();
+
+            Assert.DoesNotContain(log, l => l.Contains("失败"));
+            Assert.Equal(new object[] { "OLD", "V30001", "V30002" }, Enumerable.Range(0, 3).Select(i =>
+                Query("issabmyv7", "select card_id from (select row_number() over (order by card_id) as n, card_id from t_rm_vip_acclist) t where n = " + (i + 1))));
+            Assert.Equal(2, Count("issabmyv7", "select count(*) from t_pm_sheet_master"));
+            Assert.Equal(Count("issyytv3", "select count(*) from t_pm_sheet_detail where sheet_no like 'PI%'"), Count("issabmyv7", "select count(*) from t_pm_sheet_detail"));
+            Assert.Equal(0, Count("issabmyv7", "select count(*) from t_pm_sheet_detail where sheet_no not like 'PI%'"));
+        }
+
+        [Fact]
+        public void BatchSizeAndDirectCopyFromMoreSettings()
+        {
+            IniFile.SetLocalSysParam("CON", "batchNums", "2", IniPath);
+            Open();
+            Connect("孕婴童3", "issyytv3", "爱贝母婴7", "issabmyv7");
+            Choose(false, DataType.branchInfo, DataType.itemInfo, DataType.itemPcPrice);
+            string[] log = Run();
+
+            Assert.Contains(log, l => l.Contains("源表数据记录数大于系统约定的每批导入数量：2，但此表未设置排序列，无法分批导入！"));
+            Assert.Equal(0, Count("issabmyv7", "select count(*) from t_bd_branch_info where branch_no <> '000'"));
+            Assert.Contains("    >>正在分批检索：总记录数：4  2/2", log);
+            Assert.Equal(4, Count("issabmyv7", "select count(*) from t_pc_branch_price"));
+            Assert.Contains("   正在导入，记录数：2  3/3", log);
+            Assert.Equal(6, Count("issabmyv7", "select count(*) from t_bd_item_info"));
+
+            // One server with direct copy: the price table is copied inside the server, unbatched.
+            Query("issabmyv7", "truncate table t_pc_branch_price");
+            IniFile.SetLocalSysParam("CON", "IsDC", "1", IniPath);
+            Choose(false, DataType.itemPcPrice);
+            log = Run();
+            Assert.DoesNotContain(log, l => l.Contains("分批"));
+            Assert.Contains("   正在导入，记录数：4", log);
+            Assert.Equal(4, Count("issabmyv7", "select count(*) from t_pc_branch_price"));
+        }
+
+        [Fact]
+        public void ImportFromZm9IntoAb7ConvertsStoredItemsAndBuildsOpeningStockFlow()
+        {
+            Open();
+            Connect("专卖9", "isszmv9", "爱贝母婴7", "issabmyv7");
+            Choose(false, DataType.branchInfo, DataType.itemInfo, DataType.itemStock, DataType.vipInfo, DataType.itemStore);
+            string[] log = Run();
+
+            Assert.DoesNotContain(log, l => l.Contains("失败"));
+            Assert.Equal(4, Count("issabmyv7", "select count(*) from t_im_branch_stock"));
+            Assert.Equal(4, Count("issabmyv7", "select count(*) from t_im_flow where trans_no='QC'"));
+            Assert.Equal(3, Count("issabmyv7", "select count(*) from t_bd_base_code where type_no='JC'"));
+            Assert.Equal(3, Count("issabmyv7", "select count(*) from t_rm_vip_stored_flow where memo like '原项目储值货号[%'"));
+            Assert.Equal(2, Count("issabmyv7", "select count(*) from t_rm_vip_stored where sheet_no like 'XC%'"));
+        }
+
+        [Fact]
+        public void ImportFromZm9IntoZm10()
+        {
+            Open();
+            Connect("专卖9", "isszmv9", "专卖10", "isszmv10");
+            Choose(false, DataType.branchInfo, DataType.itemInfo, DataType.vipInfo, DataType.saleFlow, DataType.bussAccList, DataType.BussSaveList);
+            string[] log = Run();
+
+            Assert.Contains("---导入完成---", log);
+            Assert.DoesNotContain(log, l => l.Contains("失败"));
+            Assert.Equal(ProductEnum.isszmv10, GVar.DProduct);
+            foreach (string table in new[] { "t_bd_item_info", "t_rm_vip_info", "t_rm_saleflow", "t_rm_vip_acclist", "t_rm_vip_savelist" })
+            {
+                Assert.Equal(Count("isszmv9", "select count(*) from " + table), Count("isszmv10", "select count(*) from " + table));
+            }
+            Assert.Equal("V10 20200301", Query("isszmv10", "select sys_var_value from t_sys_system where sys_var_id='database_version'"));
+        }
+
+        [Fact]
+        public void RetryRunsOnlyTheFailedTables()
+        {
+            Query("issyytv3", "select * into t_bd_item_cls_keep from t_bd_item_cls");
+            Query("issyytv3", "drop table t_bd_item_cls");
+            Query("issyytv3", "select * into t_pm_sheet_detail_keep from t_pm_sheet_detail");
+            Query("issyytv3", "drop table t_pm_sheet_detail");
+            Open();
+            Connect("孕婴童3", "issyytv3", "爱贝母婴7", "issabmyv7");
+            Choose(false, DataType.branchInfo, DataType.itemCls, DataType.pmSheet);
+            string[] log = Run();
+            Assert.Contains("   导入失败，源数据库中不存在数据表：t_bd_item_cls", log);
+            // A failed detail table puts its master on the list too, so the retry runs both.
+            Assert.Contains("     导入失败，源数据库中不存在数据表：t_pm_sheet_detail", log);
+            Assert.Equal(new[] { "t_bd_item_cls", "t_pm_sheet_detail", "t_pm_sheet_master" }, GVar.ErrTransList);
+            Ui.AssertShown("可能存在部分数据转换异常");
+
+            Query("issyytv3", "select * into t_bd_item_cls from t_bd_item_cls_keep");
+            Query("issyytv3", "select * into t_pm_sheet_detail from t_pm_sheet_detail_keep");
+            log = Run("btnReTransError_Click");
+            Assert.Equal(new[] { " 1.正在导入表：商品类别", " 2.正在导入表：采购单", "   >>正在导入明细表：采购单明细" }, log.Where(l => l.Contains("正在导入表") || l.Contains("正在导入明细表")));
+            Assert.Empty(GVar.ErrTransList);
+            Assert.Equal(4, Count("issabmyv7", "select count(*) from t_bd_item_cls"));
+            Assert.Equal(6, Count("issabmyv7", "select count(*) from t_pm_sheet_detail"));
+
+            log = Run("btnReTransError_Click");
+            Assert.Contains("当前没有导入失败的记录，不需要重新导入", log);
+        }
+
+        [Fact]
+        public void ClosingWhileAnImportRunsIsRefused()
+        {
+            Open();
+            Connect("孕婴童3", "issyytv3", "爱贝母婴7", "issabmyv7");
+            Choose(false, DataType.branchInfo);
+            using (SqlConnection conn = new SqlConnection("Data Source=127.0.0.1;Initial Catalog=issabmyv7;User ID=sa;Password=sa"))
+            {
+                conn.Open();
+                SqlTransaction tran = conn.BeginTransaction();
+                new SqlCommand("update t_bd_branch_info set branch_name = branch_name", conn, tran).ExecuteNonQuery();
+                Ui.Run(() =>
+                {
+                    Ui.Click(Form, "btnTrans_Click");
+                    ListBox lines = Ui.Get<ListBox>(Form, "lbl1");
+                    Ui.PumpUntil(() => lines.Items.Contains("   正在清空目标表[t_bd_branch_info]数据"));
+                    Form.Close();
+                    Assert.False(Form.IsDisposed);
+                });
+                Ui.AssertShown("正在导入数据，请等待导入完成！");
+                tran.Rollback();
+            }
+            Ui.Run(() => Ui.PumpUntil(() => C<Button>("btnExportLog").Enabled));
+            Assert.Equal(3, Count("issabmyv7", "select count(*) from t_bd_branch_info"));
         }
     }
 }

@@ -523,7 +523,7 @@ create table t_rm_vip_stored (
   cust_name varchar(30),
   tel_no varchar(20),
   server_no varchar(20),
-  server_name varchar(60),
+  "Server_name" varchar(60),
   tot_num numeric(16,
   4),
   tot_money numeric(16,
@@ -544,7 +544,7 @@ create table t_rm_vip_stored (
   baby_name varchar(30),
   baby_sex char(1),
   bay_birth timestamp,
-  server_typecode varchar(4),
+  "Server_TypeCode" varchar(4),
   sale_man varchar(10),
   stored_flag integer,
   pay_way varchar(4)
