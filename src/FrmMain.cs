@@ -223,7 +223,7 @@ namespace DataTrans
 
                     string sql = "";
                     //需首先确定是否在用商品爱贝7通用促销接口
-                    if (GVar.SProduct == ProductEnum.issabmyv7)
+                    if (GVar.SProduct == ProductEnum.issyytv3)
                     {
                         sql = "select sys_var_value from t_sys_system where sys_var_id='use_Pub_PromIF'";
                         object valUsePubProm = GVar.SourceHelper.GetSingle(sql);

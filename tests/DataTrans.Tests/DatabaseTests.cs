@@ -115,10 +115,12 @@ namespace DataTrans.Tests
             Connect("专卖9", "issyytv3", "爱贝母婴7", "issabmyv7");
             Ui.AssertShown("注意：源数据库[issyytv3]非[专卖9]数据库，请检查！");
 
+            Query("issyytv3", "update t_sys_system set sys_var_value='1' where sys_var_id='use_Pub_PromIF'");
             Connect("孕婴童3", "issyytv3", "爱贝母婴7", "issabmyv7");
             Ui.Run(() =>
             {
                 Assert.Equal("断开连接", C<Button>("btnConnect").Text);
+                Assert.Equal("通用促销", C<CheckBox>("chkbd16").Text);
                 Assert.False(C<GroupBox>("gbConSet").Enabled);
                 Assert.True(C<Button>("btnTrans").Enabled);
             });
