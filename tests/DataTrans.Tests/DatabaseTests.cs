@@ -169,7 +169,7 @@ namespace DataTrans.Tests
             Open();
             Connect("孕婴童3", "issyytv3", "爱贝母婴7", "issabmyv7");
             Choose(false, DataType.branchInfo, DataType.itemInfo, DataType.systemVar, DataType.operInfo, DataType.vipInfo,
-                DataType.promSheet, DataType.saleFlow, DataType.bussAccList, DataType.BussSaveList, DataType.pmSheet);
+                DataType.itemStore, DataType.promSheet, DataType.saleFlow, DataType.bussAccList, DataType.BussSaveList, DataType.pmSheet);
             string[] log = Run();
 
             Assert.Contains("---导入完成---", log);
@@ -188,6 +188,8 @@ namespace DataTrans.Tests
             Assert.Equal("北京贝乐母婴连锁", Query("issabmyv7", "select sys_var_value from t_sys_system where sys_var_id='sys_company'"));
             // Every operator gets every menu but 9113 and 9501.
             Assert.Equal(3 * 4, Count("issabmyv7", "select count(*) from t_sys_oper_grant"));
+            // The branches of the stored items.
+            Assert.Equal(2, Count("issabmyv7", "select count(*) from t_rm_vip_stored_branch"));
             // Member lists of the imported points and stored-value flows; the second list is created.
             Assert.Equal(2, Count("issabmyv7", "select count(*) from t_rm_convert_acc_viplist"));
             Assert.Equal(Count("issabmyv7", "select count(distinct card_id) from t_rm_vip_savelist"), Count("issabmyv7", "select count(*) from t_rm_convert_save_viplist"));

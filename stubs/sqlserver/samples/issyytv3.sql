@@ -402,6 +402,9 @@ create table t_rm_vip_stored_flow (
   valid_days integer,
   sale_way char(1)
 );
+insert into t_rm_vip_stored_flow (server_id, server_no, server_name, consum_amt, memo, consum_count, branch_no, stored_flag, stop_flag, valid_days, sale_way) values
+  ('01', '001', '婴儿游泳', 60, '', 1, '001', '0', '0', 30, '0'),
+  ('01', '002', '婴儿抚触', 80, '', 1, '002', '0', '0', 30, '0');
 
 create table t_rm_vip_stored_saleflow (
   flow_id integer,
