@@ -103,7 +103,7 @@ namespace DataTrans
                 try
                 {
                     // Points and stored-value payments are re-pointed from the old yy3 flow ids to
-                    // the new flow ids. Errors are ignored so the remaining steps still run.
+                    // the new flow ids. An error is logged and the remaining steps still run.
                     sql = @"update t_rm_payflow set pay_id = a.flow_id from t_rm_vip_subaccount a 
                         where t_rm_payflow.pay_way='SAC' and t_rm_payflow.pay_id > 0 and t_rm_payflow.pay_id = a.yy3_flow_id ";
                     GVar.DesHelper.ExecuteSql(sql);
@@ -113,7 +113,7 @@ namespace DataTrans
                     GVar.DesHelper.ExecuteSql(sql);
 
                 }
-                catch (Exception) { }
+                catch (Exception ex) { sendMsg("更新付款流水失败：" + ex.Message); }
             }
             // The date argument is today minus 30 days, formatted as yyyy-MM-dd.
             sql = "exec p_deal_sys_sheet_flow  '" + System.DateTime.Now.AddDays(-30).ToString("yyyy-MM-dd") + "'";
@@ -778,8 +778,8 @@ namespace DataTrans
                     fixs = "000000000000000000000000".Substring(0, servicers);
 
                     // Project numbers are assigned in the row order the source query returns.
-                    // Stored records look them up through memo, so the numbers only have to be
-                    // unique within this run.
+                    // Stored records look them up through memo and the card type, so the numbers
+                    // only have to be unique within this run.
                     for (i = 0; i < totalRecs; i++)
                     {
                         fixLen = (i + 1).ToString();
@@ -797,8 +797,8 @@ namespace DataTrans
                 //再转换流水
                 sql = @"select 1 as flow_id,'' as sheet_no,isnull(c.branch_no, '000') as branch_no, c.card_id as cust_no, isnull(c.vip_name,'') cust_name, isnull(c.mobile,'') tel_no, 
                         a.item_no server_no,
-                        b.item_name as Server_name,(limit_qty - real_qty) tot_num , a.sale_price * (limit_qty - real_qty) tot_money, 
-                        a.sale_price * (limit_qty - real_qty) real_money, 0 fav_money, limit_qty - real_qty ret_num,'1001' oper_oper, 
+                        b.item_name as Server_name,(limit_qty - isnull(real_qty,0)) tot_num , a.sale_price * (limit_qty - isnull(real_qty,0)) tot_money, 
+                        a.sale_price * (limit_qty - isnull(real_qty,0)) real_money, 0 fav_money, limit_qty - isnull(real_qty,0) ret_num,'1001' oper_oper, 
                         GETDATE() oper_date,'初始化导入项目储值' memo,
                         a.begin_date,a.real_operdate as volid_date, '1' approve, 
                         GETDATE() approve_date,null baby_name, null baby_sex, null bay_birth, c.card_type as Server_TypeCode, '1001' sale_man, 0 stored_flag, 'RMB' pay_way
@@ -824,11 +824,12 @@ namespace DataTrans
                         fixLen = "XC" + fixs.Substring(0, fixs.Length - fixLen.Length) + fixLen;
                         tb_data.Rows[i]["sheet_no"] = fixLen;
                         string itemNo = SISString.TryStr(tb_data.Rows[i]["server_no"], "");
+                        string cardType = SISString.TryStr(tb_data.Rows[i]["Server_TypeCode"], "").Trim();
                         // Maps each stored record's source item number to the new project number,
                         // matched through the memo column, which holds the trimmed item_no from
-                        // the project query. If no project matches, the source item number is kept
-                        // as it is.
-                        DataRow[] drs = tb_items.Select("memo='" + itemNo.Replace("'", "''") + "'");
+                        // the project query, and through server_id, which holds the card type. If
+                        // no project matches, the source item number is kept as it is.
+                        DataRow[] drs = tb_items.Select("memo='" + itemNo.Replace("'", "''") + "' and server_id='" + cardType.Replace("'", "''") + "'");
                         if (drs.Length > 0)
                         {
                             tb_data.Rows[i]["server_no"] = drs[0]["server_no"];

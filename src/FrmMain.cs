@@ -419,13 +419,13 @@ namespace DataTrans
             txtSServer.Text = IniFile.GetLocalSysParam("CON", "sServer", "127.0.0.1", IniFile.FileName);
             txtSPort.Text = IniFile.GetLocalSysParam("CON", "sPort", "1433", IniFile.FileName);
             // This runs after the product handlers, so a saved database name overrides the default
-            // name those handlers filled in.
-            txtSDB.Text = IniFile.GetLocalSysParam("CON", "sDB", "", IniFile.FileName);
+            // name those handlers filled in; without one, that default stays.
+            txtSDB.Text = IniFile.GetLocalSysParam("CON", "sDB", txtSDB.Text, IniFile.FileName);
             txtSLogin.Text = IniFile.GetLocalSysParam("CON", "sLogin", "sa", IniFile.FileName);
 
             txtDServer.Text = IniFile.GetLocalSysParam("CON", "dServer", "127.0.0.1", IniFile.FileName);
             txtDPort.Text = IniFile.GetLocalSysParam("CON", "dPort", "1433", IniFile.FileName);
-            txtDDB.Text = IniFile.GetLocalSysParam("CON", "dDB", "", IniFile.FileName);
+            txtDDB.Text = IniFile.GetLocalSysParam("CON", "dDB", txtDDB.Text, IniFile.FileName);
             txtDLogin.Text = IniFile.GetLocalSysParam("CON", "dLogin", "sa", IniFile.FileName);
         }
         #endregion
@@ -625,6 +625,7 @@ namespace DataTrans
                 Graphics g = lbl1.CreateGraphics();
                 int nHscroll = 0;
                 nHscroll = (int)g.MeasureString(lbl1.Items[lbl1.Items.Count - 1].ToString(), lbl1.Font).Width;
+                g.Dispose();
                 // 300 pixels of slack past the measured text width. The extent only ever grows, so
                 // the widest line stays reachable.
                 nHscroll += 300;
@@ -750,15 +751,17 @@ namespace DataTrans
                 if (file.Length > 0)
                 {
                     string sPath = file;
-                    FileStream MyFileStream = new FileStream(sPath, FileMode.Create);
-                    StreamWriter MyStreamWriter = new StreamWriter(MyFileStream, Encoding.UTF8);
-                    for (int k = 0; k < lbl1.Items.Count; k++)
+                    using (FileStream MyFileStream = new FileStream(sPath, FileMode.Create))
+                    using (StreamWriter MyStreamWriter = new StreamWriter(MyFileStream, Encoding.UTF8))
                     {
-                        MyStreamWriter.WriteLine(lbl1.Items[k].ToString());
+                        for (int k = 0; k < lbl1.Items.Count; k++)
+                        {
+                            MyStreamWriter.WriteLine(lbl1.Items[k].ToString());
+                        }
+                        MyStreamWriter.Flush();
+                        MyStreamWriter.Close();
+                        MyFileStream.Close();
                     }
-                    MyStreamWriter.Flush();
-                    MyStreamWriter.Close();
-                    MyFileStream.Close();
                 }
 
                 return true;

@@ -604,11 +604,12 @@ namespace DataTrans.Com
                 SqlDataAdapter da = new SqlDataAdapter(cmd);
                 if (_conn.State != System.Data.ConnectionState.Open) _conn.Open();
 
-                // With PageNum > 0, the adapter skips PageIndex records on the client and keeps
-                // PageNum of them. For example, (40, 20) keeps records 41 to 60. The whole result
-                // is still read from the server. PageNum <= 0 means all rows.
+                // With PageNum > 0, the adapter skips the records of the pages before the
+                // 1-based PageIndex on the client and keeps PageNum of them. For example, (3, 20)
+                // keeps records 41 to 60. The whole result is still read from the server.
+                // PageNum <= 0 means all rows.
                 if (PageNum > 0)
-                    da.Fill(PageIndex, PageNum, new DataTable[] { oTable });
+                    da.Fill((PageIndex - 1) * PageNum, PageNum, new DataTable[] { oTable });
                 else
                     da.Fill(oTable);
                 da.Dispose();
@@ -980,8 +981,9 @@ namespace DataTrans.Com
             {
                 SqlCommand cmd = new SqlCommand();
                 PrepareCommand(cmd, _conn, null, SQLString, cmdParms);
-                // CloseConnection means that closing this reader also closes the shared _conn. No
-                // Open is done here, so _conn must already be open.
+                // CloseConnection means that closing this reader also closes the shared _conn. It
+                // is opened here if a previous call closed it.
+                if (_conn.State != System.Data.ConnectionState.Open) _conn.Open();
                 SqlDataReader myReader = cmd.ExecuteReader(CommandBehavior.CloseConnection);
                 cmd.Parameters.Clear();
                 return myReader;
@@ -1403,7 +1405,7 @@ namespace DataTrans.Com
             sBulder.Append(sqlStr);
             sBulder.Append(") t) tb ");
 
-            if (dicSum != null)
+            if (dicSum != null && dicSum.Count > 0)
             {
                 sBulder.Append("select ");
                 foreach (string sumKey in dicSum.Keys)
@@ -1433,7 +1435,7 @@ namespace DataTrans.Com
                         DataTable dtmp = myDataSet.Tables[0];
                         if (!string.IsNullOrEmpty(dtmp.Rows[0][0].ToString()))
                             total = Convert.ToInt32(dtmp.Rows[0][0].ToString());
-                        if (dicSum != null)
+                        if (dicSum != null && dicSum.Count > 0)
                         {
                             DataRow row = myDataSet.Tables[2].Rows[0];
                             foreach (DataColumn tmpDc in myDataSet.Tables[2].Columns)
@@ -1517,10 +1519,10 @@ namespace DataTrans.Com
             // limit=10 give @start=21 and @end=30, which is ten rows.
             sBulder.Append(" from #tmpPagingDataTable" + tempTableName + " where rownum between @start and @end ");
 
-            // Result set 2 exists only when dicSum is not null. It has one SUM per key, aliased to
+            // Result set 2 exists only when dicSum holds keys. It has one SUM per key, aliased to
             // the key itself, so each key must be a column of sqlStr's result. The trailing comma
-            // is removed after the loop. An empty dictionary leaves "select" with no columns.
-            if (dicSum != null)
+            // is removed after the loop.
+            if (dicSum != null && dicSum.Count > 0)
             {
                 sBulder.Append(" select ");
                 foreach (string dicKey in dicSum.Keys)
@@ -1564,7 +1566,7 @@ namespace DataTrans.Com
                         DataTable dtmp = myDataSet.Tables[0];
                         if (!string.IsNullOrEmpty(dtmp.Rows[0][0].ToString()))
                             total = Convert.ToInt32(dtmp.Rows[0][0].ToString());
-                        if (dicSum != null)
+                        if (dicSum != null && dicSum.Count > 0)
                         {
                             // The loop runs over the columns the server returned, not over the
                             // keys passed in. Each key is overwritten, and a SQL NULL sum becomes
@@ -1637,10 +1639,8 @@ namespace DataTrans.Com
             {
                 foreach (string sKey in dicSum.Keys)
                 {
-                    // Each key is selected as an expression with the key as its alias. The key
-                    // must therefore be valid on its own next to COUNT(1) over the whole of
-                    // sqlStr.
-                    sbSql.AppendFormat(",{0} as {1}", sKey, sKey);
+                    // Each key is summed over the whole of sqlStr, with the key as its alias.
+                    sbSql.AppendFormat(",SUM({0}) as {1}", sKey, sKey);
                 }
             }
             sbSql.AppendFormat(" FROM ({0}) as t ", sqlStr);

@@ -725,7 +725,7 @@ namespace DataTrans.Com
                 }
 
                 if (PageNum > 0)
-                    sda.Fill(PageIndex, PageNum, dt);
+                    sda.Fill((PageIndex - 1) * PageNum, PageNum, dt);
                 else
                     sda.Fill(dt);
 
@@ -1177,6 +1177,10 @@ namespace DataTrans.Com
                 SqlCommand cmd = new SqlCommand();
                 cmd.CommandTimeout = 1800;
                 PrepareCommand(cmd, _conn, null, SQLString, cmdParms);
+                if (_conn.State != ConnectionState.Open)
+                {
+                    _conn.Open();
+                }
                 SqlDataReader myReader = cmd.ExecuteReader(CommandBehavior.CloseConnection);
                 cmd.Parameters.Clear();
                 return myReader;
@@ -1611,7 +1615,7 @@ namespace DataTrans.Com
             sbResult.Append(sqlStr);
             sbResult.Append(") t) tb ");
 
-            if (dicSum != null)
+            if (dicSum != null && dicSum.Count > 0)
             {
                 sbResult.Append("select ");
                 foreach (string key in dicSum.Keys)
@@ -1638,7 +1642,7 @@ namespace DataTrans.Com
                     DataTable dtTotal = ds.Tables[0];
                     if (!string.IsNullOrEmpty(dtTotal.Rows[0][0].ToString()))
                         total = Convert.ToInt32(dtTotal.Rows[0][0].ToString());
-                    if (dicSum != null)
+                    if (dicSum != null && dicSum.Count > 0)
                     {
                         DataRow drSum = ds.Tables[2].Rows[0];
                         foreach (DataColumn dc in ds.Tables[2].Columns)
@@ -1717,7 +1721,7 @@ namespace DataTrans.Com
 
             sbResult.Append(" from #tmpPagingDataTable" + tmpTableName + " where rownum between @start and @end ");
 
-            if (dicSum != null)
+            if (dicSum != null && dicSum.Count > 0)
             {
                 sbResult.Append(" select ");
                 foreach (string key in dicSum.Keys)
@@ -1754,7 +1758,7 @@ namespace DataTrans.Com
                     DataTable dtTotal = ds.Tables[0];
                     if (!string.IsNullOrEmpty(dtTotal.Rows[0][0].ToString()))
                         total = Convert.ToInt32(dtTotal.Rows[0][0].ToString());
-                    if (dicSum != null)
+                    if (dicSum != null && dicSum.Count > 0)
                     {
                         DataRow drSum = ds.Tables[2].Rows[0];
                         foreach (DataColumn dc in ds.Tables[2].Columns)

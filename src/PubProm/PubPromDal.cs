@@ -1956,9 +1956,9 @@ namespace DataTrans.PubProm
                                     {
                                         pd3.rule_para = "BRAND1";
                                     }
-                                    // rule_val gets the whole list including its trailing comma,
-                                    // for example "0005,".
-                                    pd3.rule_val = clsbrandlist;
+                                    // rule_val gets the whole list without the comma added above,
+                                    // for example "0005".
+                                    pd3.rule_val = clsbrandlist.TrimEnd(',');
                                     detailList.Add(pd3);
                                 }
                             }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
 using System.Diagnostics;
@@ -250,6 +251,9 @@ namespace DataTrans.Tests
         [Fact]
         public void ImportFromZm9IntoAb7ConvertsStoredItemsAndBuildsOpeningStockFlow()
         {
+            // A never used count item, sold under a second card type.
+            Query("isszmv9", @"insert into t_rm_tend_vip_info (card_id, item_no, sale_price, limit_qty, real_qty, begin_date, real_operdate, branch_no, memo)
+                values ('Z90004', '005050024', 200, 4, null, '2020-01-01', '2999-01-01', '201', '')");
             Open();
             Connect("专卖9", "isszmv9", "爱贝母婴7", "issabmyv7");
             Choose(false, DataType.branchInfo, DataType.itemInfo, DataType.itemStock, DataType.vipInfo, DataType.itemStore);
@@ -259,8 +263,13 @@ namespace DataTrans.Tests
             Assert.Equal(4, Count("issabmyv7", "select count(*) from t_im_branch_stock"));
             Assert.Equal(4, Count("issabmyv7", "select count(*) from t_im_flow where trans_no='QC'"));
             Assert.Equal(3, Count("issabmyv7", "select count(*) from t_bd_base_code where type_no='JC'"));
-            Assert.Equal(3, Count("issabmyv7", "select count(*) from t_rm_vip_stored_flow where memo like '原项目储值货号[%'"));
-            Assert.Equal(2, Count("issabmyv7", "select count(*) from t_rm_vip_stored where sheet_no like 'XC%'"));
+            Assert.Equal(4, Count("issabmyv7", "select count(*) from t_rm_vip_stored_flow where memo like '原项目储值货号[%'"));
+            Assert.Equal(3, Count("issabmyv7", "select count(*) from t_rm_vip_stored where sheet_no like 'XC%'"));
+            Assert.Equal(800, Count("issabmyv7", "select tot_money from t_rm_vip_stored where cust_no='Z90004'"));
+            Assert.Equal(4, Count("issabmyv7", "select ret_num from t_rm_vip_stored where cust_no='Z90004'"));
+            // Each stored record points at the project of its own card type.
+            Assert.Equal(0, Count("issabmyv7", @"select count(*) from t_rm_vip_stored s, t_rm_vip_info v where v.card_id = s.cust_no and not exists
+                (select 1 from t_rm_vip_stored_flow f where f.server_no = s.server_no and f.server_id = v.card_type)"));
         }
 
         [Fact]
@@ -308,6 +317,35 @@ namespace DataTrans.Tests
 
             log = Run("btnReTransError_Click");
             Assert.Contains("当前没有导入失败的记录，不需要重新导入", log);
+        }
+
+        [Fact]
+        public void HelpersPageSumAndReopenTheSharedConnection()
+        {
+            const string sql = "select item_no, sale_price from t_bd_item_info";
+            DBHelper_short helper = new DBHelper_short();
+            helper.SetSqlConn("127.0.0.1", "1433", "isszmv9", "sa", "sa", "DataTrans");
+            // Page 3 of two rows each holds the fifth and sixth items.
+            Assert.Equal(new object[] { "020300001", "103020001" }, helper.GetData(3, 2, sql + " order by item_no").Rows.Cast<DataRow>().Select(r => r[0]));
+            // Closing a reader closes the shared connection; the next reader opens it again.
+            helper.ExecuteReader(sql).Close();
+            using (SqlDataReader reader = helper.ExecuteReader(sql))
+            {
+                Assert.True(reader.Read());
+            }
+
+            DBHelper.SetSqlConn("127.0.0.1", "1433", "isszmv9", "sa", "sa", "DataTrans");
+            Dictionary<string, decimal> sums = new Dictionary<string, decimal> { { "sale_price", 0 } };
+            int total;
+            Assert.Equal(2, DBHelper.ExcutePagingTable(sql, null, "item_no", 1, 2, sums, out total).Rows.Count);
+            Assert.Equal(7, total);
+            Assert.Equal(779m, sums["sale_price"]);
+            Assert.Equal(new object[] { "020300001", "103020001" }, DBHelper.GetData(3, 2, sql + " order by item_no").Rows.Cast<DataRow>().Select(r => r[0]));
+            // GetData closed the shared connection.
+            using (SqlDataReader reader = DBHelper.ExecuteReader(sql))
+            {
+                Assert.True(reader.Read());
+            }
         }
 
         [Fact]
