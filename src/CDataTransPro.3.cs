@@ -70,8 +70,10 @@ namespace DataTrans
 
                 // On a normal run every table in the list is processed. On a retry only the tables
                 // in the failure list are processed, and in both cases only when their data type
-                // is selected.
-                if (_bReTransErr == false || GVar.ErrTransList.Contains(key))  //重导上次失败记录
+                // is selected. A failed t_rm_vip_savelist2 is listed under t_rm_vip_savelist, the
+                // name TransTBData gives it.
+                if (_bReTransErr == false || GVar.ErrTransList.Contains(key)
+                    || (key == "t_rm_vip_savelist2" && GVar.ErrTransList.Contains("t_rm_vip_savelist")))  //重导上次失败记录
                 {
                     if ( GVar.tranDataList.Contains(val.dataType))
                     {

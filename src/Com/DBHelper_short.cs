@@ -1820,7 +1820,7 @@ namespace DataTrans.Com
             sbResult.AppendFormat(" FROM ({0}) as t ", sqlStr);
 
 
-            DataSet ds = DBHelper.GetDataSet("TemTable", sbResult.ToString(), cmdParms);
+            DataSet ds = GetDataSet("TemTable", sbResult.ToString(), cmdParms);
             DataTable dt = ds.Tables[0];
             total = Convert.ToInt32(ds.Tables[1].Rows[0][countName]);
             if (dicSum != null)

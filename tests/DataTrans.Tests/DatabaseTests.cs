@@ -297,23 +297,28 @@ namespace DataTrans.Tests
             Query("issyytv3", "drop table t_bd_item_cls");
             Query("issyytv3", "select * into t_pm_sheet_detail_keep from t_pm_sheet_detail");
             Query("issyytv3", "drop table t_pm_sheet_detail");
+            Query("issyytv3", "select * into t_rm_vip_savelist_keep from t_rm_vip_savelist");
+            Query("issyytv3", "drop table t_rm_vip_savelist");
             Open();
             Connect("孕婴童3", "issyytv3", "爱贝母婴7", "issabmyv7");
-            Choose(false, DataType.branchInfo, DataType.itemCls, DataType.pmSheet);
+            Choose(false, DataType.branchInfo, DataType.itemCls, DataType.pmSheet, DataType.vipInfo, DataType.BussSaveList);
             string[] log = Run();
             Assert.Contains("   导入失败，源数据库中不存在数据表：t_bd_item_cls", log);
             // A failed detail table puts its master on the list too, so the retry runs both.
             Assert.Contains("     导入失败，源数据库中不存在数据表：t_pm_sheet_detail", log);
-            Assert.Equal(new[] { "t_bd_item_cls", "t_pm_sheet_detail", "t_pm_sheet_master" }, GVar.ErrTransList);
+            // The stored-value flow (t_rm_vip_savelist2) is listed under its target table's name.
+            Assert.Equal(new[] { "t_bd_item_cls", "t_rm_vip_savelist", "t_pm_sheet_detail", "t_pm_sheet_master" }, GVar.ErrTransList);
             Ui.AssertShown("可能存在部分数据转换异常");
 
             Query("issyytv3", "select * into t_bd_item_cls from t_bd_item_cls_keep");
             Query("issyytv3", "select * into t_pm_sheet_detail from t_pm_sheet_detail_keep");
+            Query("issyytv3", "select * into t_rm_vip_savelist from t_rm_vip_savelist_keep");
             log = Run("btnReTransError_Click");
-            Assert.Equal(new[] { " 1.正在导入表：商品类别", " 2.正在导入表：采购单", "   >>正在导入明细表：采购单明细" }, log.Where(l => l.Contains("正在导入表") || l.Contains("正在导入明细表")));
+            Assert.Equal(new[] { " 1.正在导入表：商品类别", " 2.正在导入表：会员储值流水", " 3.正在导入表：采购单", "   >>正在导入明细表：采购单明细" }, log.Where(l => l.Contains("正在导入表") || l.Contains("正在导入明细表")));
             Assert.Empty(GVar.ErrTransList);
             Assert.Equal(4, Count("issabmyv7", "select count(*) from t_bd_item_cls"));
             Assert.Equal(6, Count("issabmyv7", "select count(*) from t_pm_sheet_detail"));
+            Assert.Equal(Count("issyytv3", "select count(*) from t_rm_vip_savelist"), Count("issabmyv7", "select count(*) from t_rm_vip_savelist"));
 
             log = Run("btnReTransError_Click");
             Assert.Contains("当前没有导入失败的记录，不需要重新导入", log);
@@ -333,10 +338,11 @@ namespace DataTrans.Tests
             {
                 Assert.True(reader.Read());
             }
+            int total;
+            Assert.Equal(2, helper.ExcutePagingTable(sql, null, "item_no", 1, 2, null, out total).Rows.Count);
 
             DBHelper.SetSqlConn("127.0.0.1", "1433", "isszmv9", "sa", "sa", "DataTrans");
             Dictionary<string, decimal> sums = new Dictionary<string, decimal> { { "sale_price", 0 } };
-            int total;
             Assert.Equal(2, DBHelper.ExcutePagingTable(sql, null, "item_no", 1, 2, sums, out total).Rows.Count);
             Assert.Equal(7, total);
             Assert.Equal(779m, sums["sale_price"]);
