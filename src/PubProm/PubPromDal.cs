@@ -128,7 +128,8 @@ namespace DataTrans.PubProm
                 foreach (string sheetno in sheetnolist)
                 {
                     //获取操作人员信息
-                    DataTable dtOperInfo = GetSheetOperInfo(sheetno);
+                    // A PU key is "sheet^special_type^code"; the sheet number comes first.
+                    DataTable dtOperInfo = GetSheetOperInfo(sheetno.Split('^')[0]);
                     // "1001" is used as operator and confirmer when the sheet has no operator
                     // record. If several records exist, the last one wins.
                     string operid = "1001";
