@@ -758,9 +758,6 @@ namespace DataTrans
                         {
                             MyStreamWriter.WriteLine(lbl1.Items[k].ToString());
                         }
-                        MyStreamWriter.Flush();
-                        MyStreamWriter.Close();
-                        MyFileStream.Close();
                     }
                 }
 
