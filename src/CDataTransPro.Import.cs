@@ -764,7 +764,7 @@ namespace DataTrans
 					) t,t_bd_item_info t1 
 					where t.item_no = t1.item_no";
 
-                int servicers = 0; string fixs = "";
+                int digits = 0; string fixs = "";
                 DataTable tb_items = GVar.SourceHelper.GetData(sql);
                 if (tb_items != null && tb_items.Rows.Count > 0)
                 {
@@ -773,11 +773,11 @@ namespace DataTrans
                     tb_items.TableName = "t_rm_vip_stored_flow";
                     totalRecs = tb_items.Rows.Count;
 
-                    servicers = totalRecs.ToString().Length;
+                    digits = totalRecs.ToString().Length;
                     // The width equals the digit count of the row total, so the generated numbers
                     // sort as text in row order; e.g. 120 rows give width 3 and the numbers "001"
                     // to "120".
-                    fixs = "000000000000000000000000".Substring(0, servicers);
+                    fixs = "000000000000000000000000".Substring(0, digits);
 
                     // Project numbers are assigned in the row order the source query returns.
                     // Stored records look them up through memo and the card type, so the numbers
@@ -815,8 +815,8 @@ namespace DataTrans
                     totalRecs = tb_data.Rows.Count;
 
                     tb_data.TableName = "t_rm_vip_stored";
-                    servicers = totalRecs.ToString().Length;
-                    fixs = "000000000000000000000000".Substring(0, servicers);
+                    digits = totalRecs.ToString().Length;
+                    fixs = "000000000000000000000000".Substring(0, digits);
 
                     for (i = 0; i < totalRecs; i++)
                     {

@@ -194,8 +194,8 @@ namespace DataTrans
                         return;
                     }
 
-                    string strDProd = cbbSPro.Text.Trim();
-                    GVar.SProduct = GFunc.GetProductID(strDProd);
+                    string strSProd = cbbSPro.Text.Trim();
+                    GVar.SProduct = GFunc.GetProductID(strSProd);
 
                     if (GVar.DesHelper.SetSqlConn(dServer, dPort, dDB, dLogin, dPwd, GVar.Appid) == false)
                     {
@@ -583,19 +583,19 @@ namespace DataTrans
             {
                 // DProduct is also what the retry button uses to pick the worker type.
                 GVar.DProduct = ProductEnum.issabmyv7;
-                CDataTransPro sit = new CDataTransPro(1,  batchNums, false);
-                sit.OnMessage += OnTransMessage1;
-                sit.OnCompleteEvent += OnComplete;
-                thread[0] = new Thread(new ThreadStart(sit.doWork));
+                CDataTransPro transPro = new CDataTransPro(1,  batchNums, false);
+                transPro.OnMessage += OnTransMessage1;
+                transPro.OnCompleteEvent += OnComplete;
+                thread[0] = new Thread(new ThreadStart(transPro.doWork));
                 thread[0].Start();
             }
             else if(cbbDPro.Text == "专卖10")
             {
                 GVar.DProduct = ProductEnum.isszmv10;
-                CDataTransProZm10 sit = new CDataTransProZm10(1, batchNums, false);
-                sit.OnMessage += OnTransMessage1;
-                sit.OnCompleteEvent += OnComplete;
-                thread[0] = new Thread(new ThreadStart(sit.doWork));
+                CDataTransProZm10 transPro = new CDataTransProZm10(1, batchNums, false);
+                transPro.OnMessage += OnTransMessage1;
+                transPro.OnCompleteEvent += OnComplete;
+                thread[0] = new Thread(new ThreadStart(transPro.doWork));
                 thread[0].Start();
             }
         }
@@ -831,18 +831,18 @@ namespace DataTrans
             this.setWorkingStatus();
             if (GVar.DProduct == ProductEnum.issabmyv7)
             {
-                CDataTransPro sit = new CDataTransPro(1, batchNums, true);
-                sit.OnMessage += OnTransMessage1;
-                sit.OnCompleteEvent += OnComplete;
-                thread[0] = new Thread(new ThreadStart(sit.doWork));
+                CDataTransPro transPro = new CDataTransPro(1, batchNums, true);
+                transPro.OnMessage += OnTransMessage1;
+                transPro.OnCompleteEvent += OnComplete;
+                thread[0] = new Thread(new ThreadStart(transPro.doWork));
                 thread[0].Start();
             }
             else if (GVar.DProduct == ProductEnum.isszmv10)
             {
-                CDataTransProZm10 sit = new CDataTransProZm10(1, batchNums, true);
-                sit.OnMessage += OnTransMessage1;
-                sit.OnCompleteEvent += OnComplete;
-                thread[0] = new Thread(new ThreadStart(sit.doWork));
+                CDataTransProZm10 transPro = new CDataTransProZm10(1, batchNums, true);
+                transPro.OnMessage += OnTransMessage1;
+                transPro.OnCompleteEvent += OnComplete;
+                thread[0] = new Thread(new ThreadStart(transPro.doWork));
                 thread[0].Start();
             }
         }
