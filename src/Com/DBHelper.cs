@@ -839,8 +839,8 @@ namespace DataTrans.Com
                 for (int n = 0; n < SQLStringList.Count; n++)
                 {
                     string strsql = SQLStringList[n];
-                    // Entries that are null-like after trimming, or one character long, are
-                    // skipped rather than run.
+                    // Entries that are empty or whitespace after trimming, or one character long,
+                    // are skipped rather than run.
                     if (strsql.Trim().Length > 1)
                     {
                         cmd.CommandText = strsql;
@@ -933,14 +933,13 @@ namespace DataTrans.Com
                 tx = _conn.BeginTransaction();
                 SqlCommand cmd = new SqlCommand();
 
-                foreach (var myDE in SQLStringList)
+                foreach (var tranParm in SQLStringList)
                 {
-                    string cmdText = myDE.CommandText;
-                    SqlParameter[] cmdParms = (SqlParameter[])myDE.Parameters;
+                    string cmdText = tranParm.CommandText;
+                    SqlParameter[] cmdParms = tranParm.Parameters;
                     PrepareCommand(cmd, _conn, tx, cmdText, cmdParms);
 
-                    int tmpiRet = cmd.ExecuteNonQuery();
-                    iRet += tmpiRet;
+                    iRet += cmd.ExecuteNonQuery();
                     cmd.Parameters.Clear();
                 }
 
@@ -1338,14 +1337,12 @@ namespace DataTrans.Com
         {
             try
             {
-                int result;
                 SqlCommand command = BuildIntCommand(_conn, storedProcName, parameters);
                 if (_conn.State != System.Data.ConnectionState.Open) _conn.Open();
                 rowsAffected = command.ExecuteNonQuery();
                 // The cast assumes the procedure's RETURN value came back as an int. The value is
                 // only filled in after ExecuteNonQuery completes.
-                result = (int)command.Parameters["ReturnValue"].Value;
-                return result;
+                return (int)command.Parameters["ReturnValue"].Value;
             }
             catch (InvalidOperationException ivEx)
             {
@@ -1485,7 +1482,7 @@ namespace DataTrans.Com
             StringBuilder sBulder = new StringBuilder();
             // The temp table name gets a GUID with its dashes removed, which is 32 hex characters.
             // This keeps concurrent paging calls from colliding on one #tmpPagingDataTable name. A
-            // # table belongs to the session, so it lives only as long as this connection's batch.
+            // # table belongs to the session that created it.
             string tempTableName = Guid.NewGuid().ToString().Replace("-", "");
             // The table is dropped before it is created, so a copy left in the same session cannot
             // make the SELECT INTO fail.
@@ -1730,8 +1727,7 @@ namespace DataTrans.Com
             }
             finally
             {
-                // The connection is closed in the finally block, after Fill, so output parameters
-                // are read while it is still open.
+                // The connection is closed in the finally block, after Fill.
                 if (_conn.State != System.Data.ConnectionState.Closed) _conn.Close();
             }
         }
@@ -1862,7 +1858,7 @@ namespace DataTrans.Com
 
                 tx.Commit();
 
-                // The return value is always 1 on success. The summed row counts are not returned.
+                // The return value is always 1 on success. Row counts are not returned.
                 return 1;
             }
             catch (InvalidOperationException ivEx)

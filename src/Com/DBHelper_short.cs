@@ -600,8 +600,6 @@ namespace DataTrans.Com
         {
             try
             {
-                int start, size;
-
                 DataSet ds = new DataSet();
                 SqlCommand cmd = new SqlCommand();
                 cmd.CommandTimeout = 1800;
@@ -616,10 +614,7 @@ namespace DataTrans.Com
 
                 for (int i = 0; i < tableNums; i++)
                 {
-                    start = i * RowNums;
-                    size = RowNums;
-
-                    sda.Fill(ds, start, size, tableName + i);
+                    sda.Fill(ds, i * RowNums, RowNums, tableName + i);
                 }
 
                 return ds;
@@ -941,7 +936,6 @@ namespace DataTrans.Com
                 }
 
                 cmd.CommandTimeout = 300;
-                cmd.CommandTimeout = 300;
                 int rows = cmd.ExecuteNonQuery();
                 cmd.Parameters.Clear();
                 return rows;
@@ -1016,18 +1010,18 @@ namespace DataTrans.Com
                 tx = _conn.BeginTransaction(System.Data.IsolationLevel.ReadUncommitted);
 
                 cmd.Transaction = tx;
-                int cmdress = 0;
+                int affectedRows = 0;
                 for (int n = 0; n < SQLStringList.Count; n++)
                 {
                     string strsql = SQLStringList[n];
                     if (strsql.Trim().Length > 1)
                     {
                         cmd.CommandText = strsql;
-                        cmdress += cmd.ExecuteNonQuery();
+                        affectedRows += cmd.ExecuteNonQuery();
                     }
                 }
                 tx.Commit();
-                return cmdress;
+                return affectedRows;
             }
             catch (InvalidOperationException ioe)
             {
@@ -1061,7 +1055,7 @@ namespace DataTrans.Com
         /// <param name="SQLStringList">sql命令字哈希表</param>
         public int ExecuteSqlTran(Hashtable SQLStringList)
         {
-            int cmdress = 0;
+            int affectedRows = 0;
             SqlTransaction tx = null;
             try
             {
@@ -1077,11 +1071,11 @@ namespace DataTrans.Com
                     string cmdText = myDE.Key.ToString();
                     SqlParameter[] cmdParms = (SqlParameter[])myDE.Value;
                     PrepareCommand(cmd, _conn, tx, cmdText, cmdParms);
-                    cmdress += cmd.ExecuteNonQuery();
+                    affectedRows += cmd.ExecuteNonQuery();
                     cmd.Parameters.Clear();
                 }
                 tx.Commit();
-                return cmdress;
+                return affectedRows;
             }
             catch (InvalidOperationException ioe)
             {
@@ -1127,13 +1121,12 @@ namespace DataTrans.Com
                 tx = _conn.BeginTransaction();
                 SqlCommand cmd = new SqlCommand();
                 cmd.CommandTimeout = 1800;
-                foreach (SqlTranParm myDE in SQLStringList)
+                foreach (SqlTranParm tranParm in SQLStringList)
                 {
-                    string cmdText = myDE.CommandText;
-                    SqlParameter[] cmdParms = (SqlParameter[])myDE.Parameters;
+                    string cmdText = tranParm.CommandText;
+                    SqlParameter[] cmdParms = tranParm.Parameters;
                     PrepareCommand(cmd, _conn, tx, cmdText, cmdParms);
-                    int val = cmd.ExecuteNonQuery();
-                    affectedRows += val;
+                    affectedRows += cmd.ExecuteNonQuery();
                     cmd.Parameters.Clear();
                 }
                 tx.Commit();
@@ -1465,8 +1458,7 @@ namespace DataTrans.Com
                     _conn.Open();
                 }
                 rowsAffected = cmd.ExecuteNonQuery();
-                int result = (int)cmd.Parameters["ReturnValue"].Value;
-                return result;
+                return (int)cmd.Parameters["ReturnValue"].Value;
             }
             catch (InvalidOperationException ioe)
             {
