@@ -841,19 +841,19 @@ namespace DataTrans.PubProm
                             }
                             defbranchlist = "";
                             //先完善branchlist流水表那的值
-                            foreach (string newalbranchno in branchList)
+                            foreach (string newbranchno in branchList)
                             {
                                 t_pub_plan_branch pl = new t_pub_plan_branch();
                                 pl.plan_no = planno;
-                                pl.branch_no = newalbranchno;
+                                pl.branch_no = newbranchno;
                                 branchPlanList.Add(pl);
                                 if (defbranchlist == "")
                                 {
-                                    defbranchlist = newalbranchno;
+                                    defbranchlist = newbranchno;
                                 }
                                 else
                                 {
-                                    defbranchlist = defbranchlist + "|" + newalbranchno;
+                                    defbranchlist = defbranchlist + "|" + newbranchno;
                                 }
                             }
                             defbranchlist += "|";//默认格式 0004|0030
@@ -1243,10 +1243,10 @@ namespace DataTrans.PubProm
             // yyMMdd characters start just after it. For branch "0004" that is left(plan_no,6) and
             // substring(plan_no,7,6).
             int length = branch_no.Length + 2;
-            string lefstr = "PS" + branch_no;
+            string prefix = "PS" + branch_no;
             // max() on the text column gives the highest serial only because every matching
             // plan_no has the same prefix and the same fixed-width serial after it.
-            string sql = "SELECT max(plan_no) FROM t_pub_plan_master WHERE left(plan_no," + length + ")='" + SqlStr(lefstr) + "' and substring(plan_no," + (length + 1) + ",6) ='" + SqlStr(today) + "'";
+            string sql = "SELECT max(plan_no) FROM t_pub_plan_master WHERE left(plan_no," + length + ")='" + SqlStr(prefix) + "' and substring(plan_no," + (length + 1) + ",6) ='" + SqlStr(today) + "'";
             return SISString.TryStr(GVar.DesHelper.GetSingle(sql), "");
         }
 
@@ -1736,7 +1736,6 @@ namespace DataTrans.PubProm
                     decimal oldprice = SISString.TryDec(dr["other2"], 0);
                     decimal pp = SISString.TryDec(dr["other1"], 0);
                     string week = SISString.TryStr(dr["week"]).Trim();
-                    string sheetNoinfo = SISString.TryStr(dr["sheet_no"]).Trim();
                     string operid = SISString.TryStr(dr["oper_id"]).Trim();
                     string confirmman = SISString.TryStr(dr["confirm_man"]).Trim();
                     DateTime workdate = SISString.TryDateTime(dr["work_date"], now);
@@ -1845,7 +1844,7 @@ namespace DataTrans.PubProm
                         string[] clsbrandlistarr = clsbrandlist.Split(',');
                         foreach (DataRow dr3 in dt3.Rows)
                         {
-                            string itemcls = SISString.TryStr(dr3["item_no"]).Trim();
+                            string itemno = SISString.TryStr(dr3["item_no"]).Trim();
                             decimal buyqty = SISString.TryDec(dr3["buy_qty"], 0);//单品购买数量
                             string vipType = "无";
                             rowId += 1;
@@ -1863,7 +1862,7 @@ namespace DataTrans.PubProm
                                 master.approve_flag = "1";
                                 master.confirm_man = confirmman;
                                 master.confirm_date = workdate;
-                                master.plan_memo = "原促销单号：" + sheetNoinfo;
+                                master.plan_memo = "原促销单号：" + sheetno;
                                 if (supcustno == "")
                                 {
                                     master.plan_name = "全场超额奖励";
@@ -1970,7 +1969,7 @@ namespace DataTrans.PubProm
                             // Each reward item of the sheet gets its own BARCODEn/Rn pair under
                             // the single rule row.
                             pd4.rule_para = "BARCODE" + rowId2;
-                            pd4.rule_val = itemcls;
+                            pd4.rule_val = itemno;
                             detailList.Add(pd4);
                             t_pub_plan_detail pd5 = new t_pub_plan_detail();
                             pd5.plan_no = planno;
@@ -2076,7 +2075,7 @@ namespace DataTrans.PubProm
                             t_pub_plan_sendext ex = new t_pub_plan_sendext();
                             ex.plan_no = planno;
                             ex.row_id = rowId3;
-                            ex.item_no = itemcls;
+                            ex.item_no = itemno;
                             ex.item_flag = "I";
                             ex.qty = buyqty;
                             extList.Add(ex);
@@ -2092,7 +2091,6 @@ namespace DataTrans.PubProm
                     DateTime startdate = SISString.TryDateTime(SISString.TryDateTime(dr["valid_date"],now).ToString("yyyy-MM-dd") + " 00:00:00",now);
                     DateTime enddate = SISString.TryDateTime(SISString.TryDateTime(dr["end_date"],now).ToString("yyyy-MM-dd") + " 23:59:59",now);
                     string week = SISString.TryStr(dr["week"]).Trim();
-                    string sheetno2 = SISString.TryStr(dr["sheet_no"]).Trim();
                     string operid = SISString.TryStr(dr["oper_id"]).Trim();
                     string confirmman = SISString.TryStr(dr["confirm_man"]).Trim();
                     DateTime workdate = SISString.TryDateTime(dr["work_date"], now);
@@ -2204,7 +2202,7 @@ namespace DataTrans.PubProm
                                 master.approve_flag = "1";
                                 master.confirm_man = confirmman;
                                 master.confirm_date = workdate;
-                                master.plan_memo = "原促销单号：" + sheetno2;
+                                master.plan_memo = "原促销单号：" + sheetno;
                                 master.plan_name = sheet_name;
                                 master.oper_man = operid;
                                 master.oper_date = operdate;
@@ -2276,8 +2274,7 @@ namespace DataTrans.PubProm
                     DateTime startdate = SISString.TryDateTime(SISString.TryDateTime(dr["valid_date"],now).ToString("yyyy-MM-dd") + " 00:00:00",now);
                     DateTime enddate = SISString.TryDateTime(SISString.TryDateTime(dr["end_date"],now).ToString("yyyy-MM-dd") + " 23:59:59",now);
                     string week = SISString.TryStr(dr["week"]).Trim();
-                    string  sheetno2= SISString.TryStr(dr["sheet_no"]).Trim();
-                    string  giftqty= SISString.TryStr(dr["other1"]).Trim();
+                    string  vipType= SISString.TryStr(dr["other1"]).Trim();
                     decimal  pp= SISString.TryDec(dr["other2"],0);
                     string  operid= SISString.TryStr(dr["oper_id"]).Trim();
                     string confirmman = SISString.TryStr(dr["confirm_man"]).Trim();
@@ -2286,13 +2283,13 @@ namespace DataTrans.PubProm
 
                     // other1 "1" limits the plan to members ("Y"), and anything else means no
                     // restriction.
-                    if(giftqty=="1")
+                    if(vipType=="1")
                     {
-                        giftqty = "Y";
+                        vipType = "Y";
                     }
                     else
                     {
-                        giftqty = "无";
+                        vipType = "无";
                     }
                     string sheetbranchlist = "";
                     if (branchno.Length > 0 && branchno.ToUpper() == "ALL")
@@ -2375,12 +2372,12 @@ namespace DataTrans.PubProm
                                     master.range_flag = ranflag;//A-全场
                                     master.begin_date = startdate;
                                     master.end_date = enddate;
-                                    master.vip_type = giftqty;
+                                    master.vip_type = vipType;
                                     master.week = week;
                                     master.approve_flag = "1";
                                     master.confirm_man = confirmman;
                                     master.confirm_date = workdate;
-                                    master.plan_memo = "原促销单号：" + sheetno2;
+                                    master.plan_memo = "原促销单号：" + sheetno;
                                     master.plan_name = sheet_name;
                                     master.oper_man = operid;
                                     master.oper_date = operdate;
@@ -2427,7 +2424,7 @@ namespace DataTrans.PubProm
                                     fl.plan_name = sheet_name;
                                     fl.plan_desc = master.plan_memo;
                                     fl.rule_no = ruleno + ranflag;
-                                    fl.vip_type = giftqty;
+                                    fl.vip_type = vipType;
                                     fl.begin_date = startdate;
                                     fl.end_date = enddate;
                                     fl.week = week;
@@ -2455,20 +2452,19 @@ namespace DataTrans.PubProm
                     DateTime startdate = SISString.TryDateTime(SISString.TryDateTime(dr["start_date"], now).ToString("yyyy-MM-dd") + " 00:00:00", now);
                     DateTime enddate = SISString.TryDateTime(SISString.TryDateTime(dr["end_date"], now).ToString("yyyy-MM-dd") + " 23:59:59", now);
                     string week = SISString.TryStr(dr["week"]).Trim();
-                    string sheetno2 = SISString.TryStr(dr["sheet_no"]).Trim();
-                    string endtimevipType = SISString.TryStr(dr["end_time"]).Trim();
+                    string vipType = SISString.TryStr(dr["end_time"]).Trim();
                     string begintime = SISString.TryStr(dr["begin_time"]).Trim();
                     string giftItem = SISString.TryStr(dr["gift_item"]).Trim();
                     string giftqty = SISString.TryStr(dr["gift_qty"]).Trim();
-                    DateTime giftendstart = SISString.TryDateTime(dr["gift_enddate"], now);
-                    DateTime giftstart = SISString.TryDateTime(dr["gift_startdate"], now);
+                    DateTime giftenddate = SISString.TryDateTime(dr["gift_enddate"], now);
+                    DateTime giftstartdate = SISString.TryDateTime(dr["gift_startdate"], now);
                     string pqtype = SISString.TryStr(dr["clsflag"],"");
-                    if (endtimevipType == "%")
+                    if (vipType == "%")
                     {
-                        endtimevipType = "无";
+                        vipType = "无";
                     }
                     // The flow branch string is the sheet's single branch followed by "|".
-                    string newranflag = branchno + "|";
+                    string sheetbranchlist = branchno + "|";
 
                     DataTable dt3 = GetSpecSheetDetail(sheetno, pqtype);
                     planno = "";
@@ -2528,17 +2524,17 @@ namespace DataTrans.PubProm
                                     master.range_flag = ranflag;//A-全场，C-类别，B-品牌，I-单品
                                     master.begin_date = startdate;
                                     master.end_date = enddate;
-                                    master.vip_type = endtimevipType;
+                                    master.vip_type = vipType;
                                     master.week = week;
                                     master.approve_flag = "1";
                                     // The gift columns on these rows are stored in the master's
                                     // confirm and operator fields as they are.
                                     master.confirm_man = giftqty;
-                                    master.confirm_date = giftendstart;
-                                    master.plan_memo = "原促销单号：" + sheetno2;
+                                    master.confirm_date = giftenddate;
+                                    master.plan_memo = "原促销单号：" + sheetno;
                                     master.plan_name = sheet_name;
                                     master.oper_man = giftItem;
-                                    master.oper_date = giftstart;//账期日
+                                    master.oper_date = giftstartdate;//账期日
                                     master.card_limit = "0";
                                     master.Multiple_Flag= begintime;//是否满足多个条件增值
                                 }
@@ -2601,11 +2597,11 @@ namespace DataTrans.PubProm
                                 fl.plan_name = sheet_name;
                                 fl.plan_desc = master.plan_memo;
                                 fl.rule_no = ruleno + ranflag;
-                                fl.vip_type = endtimevipType;
+                                fl.vip_type = vipType;
                                 fl.begin_date = startdate;
                                 fl.end_date = enddate;
                                 fl.week = week;
-                                fl.branch_no = newranflag;
+                                fl.branch_no = sheetbranchlist;
                                 fl.amt = salemoney;
                                 fl.ex_amt = discount;
                                 if (ranflag == "C")
